@@ -1,0 +1,25 @@
+using UnityEngine;
+using System.Collections;
+
+public class Demo : MonoBehaviour {
+	private AsyncOperation abc;
+	// Use this for initialization
+	void Start () {
+		StartCoroutine("demo1");
+		// The load starts at once but the scene switches only when the coroutine sets the flag
+		// after 3 s.
+		abc = Application.LoadLevelAsync("Man1");
+		abc.allowSceneActivation=false;
+
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		print(abc.progress);
+	}
+
+	IEnumerator demo1() {
+		yield return new WaitForSeconds(3);
+		abc.allowSceneActivation=true;
+	}
+}
