@@ -1,0 +1,4 @@
+// Stand-in for the ad services' full-screen banner switch on the Main Camera.
+public class FullScreen : UnityEngine.MonoBehaviour {
+	public bool EnableBanner = true;
+}
