@@ -64,9 +64,9 @@ namespace UnityEngine {
 			g.destroyed = true;
 			GameObject.all.Remove(g);
 			foreach (Component c in g.components) {
-				c.destroyed = true;
 				MonoBehaviour b = c as MonoBehaviour;
 				if (b != null && b.awake) b.Call("OnDestroy");
+				c.destroyed = true;
 			}
 		}
 
