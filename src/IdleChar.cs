@@ -48,13 +48,14 @@ public class IdleChar : UnityEngine.MonoBehaviour
 	{
 		this.dem++;
 		this.mi.SetActive(true);
-		// Three quick 0.2s blinks, then a wait of delayTime before the next set.
-		if (this.dem == 3)
+		// Three quick 0.2s blinks; the fourth call opens the eyes at once and waits delayTime
+		// before the next set.
+		if (this.dem == 4)
 		{
 			this.dem = 0;
 			this.Mo(this.delayTime);
 		}
-		else if (this.dem < 3)
+		else if (this.dem < 4)
 		{
 			base.Invoke("Mo1", 0.2f);
 		}

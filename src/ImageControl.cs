@@ -119,8 +119,8 @@ public class ImageControl : UnityEngine.MonoBehaviour
 			this.source.Play();
 		}
 		// Hidden2 takes 5 calls from full alpha to deactivate, Hidden4 takes 10, and Hidden3 takes
-		// 2.
-		if (color.a <= 0f)
+		// 2; five steps of 0.2 leave a float remainder just above 0.
+		if (color.a <= 0.0001f)
 		{
 			base.gameObject.SetActive(false);
 		}
