@@ -1,11 +1,12 @@
 // The start: does the engine's part and no more. It builds each scene's objects in code as the
 // scene would hold them, steps frames, moves the pointer and prints what the game's scripts did.
 using System;
+using System.IO;
 using UnityEngine;
 
 public static class Program {
 	static string built;
-	static GameObject soundButton, startButton, pickButton, dressButton, dress, brush, face, nextButton, loading;
+	static GameObject soundButton, startButton, pickButton, dressButton, dress, brush, face, nextButton, loading, captureButton, saveButton;
 
 	public static void Main() {
 		Application.LoadLevel("Home");
@@ -46,6 +47,13 @@ public static class Program {
 		loading.SendMessage("NextScene", SendMessageOptions.DontRequireReceiver);
 		Wait(0.1f);
 		Console.WriteLine("Level " + Application.loadedLevelName + ", banner shown " + MyAdsManager.bannerShown);
+
+		Directory.CreateDirectory("/mnt/sdcard");
+		Play.Click(captureButton);
+		Play.Click(saveButton);
+		foreach (string file in Directory.GetFiles("/mnt/sdcard", "*.png"))
+			if (File.GetLastWriteTime(file) > DateTime.Now.AddSeconds(-2))
+				Console.WriteLine("Photo taken and saved: " + file + ", " + new FileInfo(file).Length + " bytes");
 	}
 
 	// Steps frames, building the next scene as soon as a level is loaded.
@@ -120,6 +128,21 @@ public static class Program {
 			loading = Play.Obj("Loading", 0, 0);
 			loading.AddComponent<Loading>();
 			Console.WriteLine("Loading: banner shown " + MyAdsManager.bannerShown);
+		} else if (level == "Man2") {
+			captureButton = Play.Button("Capture", -6, -3);
+			ButtonController capture = captureButton.AddComponent<ButtonController>();
+			capture.curentState = ButtonController.State.Capture;
+			capture.rt = new RenderTexture(400, 240, 24);
+			capture.source = Play.Sound(captureButton, 0.5f);
+			capture.obOpen = Play.Obj("Photo frame", 0, 0);
+			ImageControl frame = capture.obOpen.AddComponent<ImageControl>();
+			frame.duplicate = Play.Obj("Photo", 0, 0);
+			frame.duplicate.AddComponent<SpriteRenderer>();
+			frame.shadow = Play.Obj("Photo shadow", 0, 0);
+			saveButton = Play.Button("Save", 6, -3);
+			ButtonController save = saveButton.AddComponent<ButtonController>();
+			save.curentState = ButtonController.State.Save;
+			save.obClose = Play.Obj("Tools", 0, 0);
 		}
 	}
 }

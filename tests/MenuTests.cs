@@ -152,10 +152,11 @@ public class MenuTests : GameTest {
 		Play.Click(b);
 		Play.Frames(0.5f);
 		Assert.Null(Application.loadedLevelName);
+		Assert.Equal(-1.5f, b.transform.position.x, 3);
+		Assert.Equal(1.5f, c.transform.position.x, 3);
+		Assert.Equal(0, a.transform.position.x, 3);
 		Play.Frames(0.52f);
 		Assert.Equal(-3, b.transform.position.x, 3);
-		Assert.Equal(0, c.transform.position.x, 3);
-		Assert.Equal(3, a.transform.position.x, 3);
 		Assert.Equal("Man1", Application.loadedLevelName);
 		Assert.Equal(1, PlayerPrefs.GetInt("IndexChar"));
 	}

@@ -84,7 +84,7 @@ namespace Holoville.HOTween {
 					continue;
 				}
 				float total = t.duration * t.parms.loops;
-				t.elapsed = Math.Min(t.elapsed + Time.deltaTime, total);
+				t.elapsed = t.elapsed + Time.deltaTime > total - 1e-4f ? total : t.elapsed + Time.deltaTime;
 				float f = 1;
 				int loop = t.parms.loops - 1;
 				if (t.duration > 0) {
