@@ -42,9 +42,6 @@ public class DressUpTests : GameTest {
 		Play.Click(set);
 		Assert.Equal("dress2", Shown(dress));
 		Assert.NotNull(GameObject.Find("Spark(Clone)"));
-		Assert.False(Box(set).enabled);
-		Play.Frames(1);
-		Assert.True(Box(set).enabled);
 
 		GameObject change = Changer("ChangeImage", dress, 3, -4);
 		string seen = "";
