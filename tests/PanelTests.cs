@@ -5,11 +5,10 @@ using Xunit;
 
 // Photo capture and save, panels and dialogs, camera and scene life.
 public class PanelTests : GameTest {
-	ButtonController Button(string name, ButtonController.State state, float x) {
-		GameObject g = Play.Button(name, x, -4);
-		ButtonController b = g.AddComponent<ButtonController>();
+	static ButtonController Button(ButtonController.State state, float x) {
+		ButtonController b = Add<ButtonController>(state.ToString(), x, -4);
 		b.curentState = state;
-		b.source = Play.Sound(g, 0.5f);
+		b.source = Play.Sound(b.gameObject, 0.5f);
 		return b;
 	}
 
@@ -17,29 +16,25 @@ public class PanelTests : GameTest {
 	public void CaptureThenSaveLeavesAPngOfTheCameraView() {
 		Directory.CreateDirectory("/mnt/sdcard");
 		System.DateTime start = System.DateTime.UtcNow.AddSeconds(-1);
-		ButtonController capture = Button("Capture", ButtonController.State.Capture, -4);
+		ButtonController capture = Button(ButtonController.State.Capture, -4), save = Button(ButtonController.State.Save, 4);
 		capture.rt = new RenderTexture(64, 48, 24);
-		capture.obOpen = Play.Obj("Frame", 0, 0);
-		capture.obOpen.SetActive(false);
-		ImageControl frame = capture.obOpen.AddComponent<ImageControl>();
+		ImageControl frame = Hidden("Frame").AddComponent<ImageControl>();
+		capture.obOpen = frame.gameObject;
 		frame.duplicate = Play.Obj("Photo", 0, 0);
 		frame.duplicate.AddComponent<SpriteRenderer>();
-		frame.shadow = Play.Obj("Shadow", 0, 0);
-		frame.shadow.SetActive(false);
-		ButtonController save = Button("Save", ButtonController.State.Save, 4);
+		frame.shadow = Hidden("Shadow");
 		save.obClose = Play.Obj("Tools", 0, 0);
-		save.nextHelp = Button("Next", ButtonController.State.Next, 6).gameObject;
+		save.nextHelp = Button(ButtonController.State.Next, 6).gameObject;
 		save.nextHelp.SetActive(false);
 		Play.Frames(0.02f);
-		Play.Click(capture.gameObject);
-		Assert.True(capture.source.isPlaying);
-		Assert.True(frame.shadow.activeSelf);
+		Click(capture);
+		Assert.True(capture.source.isPlaying && frame.shadow.activeSelf);
 		Assert.Equal(64, frame.duplicate.GetComponent<SpriteRenderer>().sprite.texture.width);
-		Play.Click(save.gameObject);
+		Click(save);
 		Assert.False(save.obClose.activeSelf);
 		Assert.True(save.nextHelp.activeSelf && save.nextHelp.GetComponent<ButtonController>().help);
 
-		string file = Directory.GetFiles("/mnt/sdcard", "*.png").Where(f => File.GetLastWriteTimeUtc(f) >= start).Single();
+		string file = Directory.GetFiles("/mnt/sdcard", "*.png").Single(f => File.GetLastWriteTimeUtc(f) >= start);
 		byte[] png = File.ReadAllBytes(file);
 		File.Delete(file);
 		Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, png.Take(4));
@@ -50,20 +45,20 @@ public class PanelTests : GameTest {
 	[Fact]
 	public void BackAndContinueSlideThePanelAndStopAtTheEdges() {
 		GameObject panel = Play.Obj("Panel", 8, 0), close = Play.Obj("Close", 0, 0);
-		ButtonController back = Button("Back", ButtonController.State.Back, -4), next = Button("Continue", ButtonController.State.Continue, 4);
+		ButtonController back = Button(ButtonController.State.Back, -4), next = Button(ButtonController.State.Continue, 4);
 		back.obOpen = next.obOpen = panel;
 		back.obClose = next.obClose = close;
 		Play.Frames(0.02f);
-		Play.Click(back.gameObject);
+		Click(back);
 		Play.Frames(0.4f);
-		Play.Click(back.gameObject);
+		Click(back);
 		Play.Frames(0.42f);
 		Assert.Equal(12, panel.transform.position.x, 3);
 		Assert.False(back.gameObject.activeSelf);
 		close.SetActive(false);
 		string seen = "";
 		for (int i = 0; i < 5; i++) {
-			Play.Click(next.gameObject);
+			Click(next);
 			Play.Frames(0.82f);
 			seen += panel.transform.position.x + (close.activeSelf ? "+" : "") + " ";
 		}
@@ -71,33 +66,29 @@ public class PanelTests : GameTest {
 		Assert.False(next.gameObject.activeSelf);
 	}
 
-	OpenDialog Dialog(string name, float x, bool isEnd) {
-		GameObject g = Play.Button(name, x, 0);
-		OpenDialog dialog = g.AddComponent<OpenDialog>();
-		dialog.dialogOpen = Play.Obj(name + " dialog", 0, 0);
-		dialog.dialogOpen.SetActive(false);
+	static OpenDialog Dialog(string name, float x, bool isEnd) {
+		OpenDialog dialog = Add<OpenDialog>(name, x, 0);
+		dialog.dialogOpen = Hidden(name + " dialog");
 		dialog.close = new[] { Play.Obj(name + " menu", 0, 0) };
 		dialog.isEnd = isEnd;
-		dialog.menu1 = Play.Obj(name + " menu1", 0, 0);
-		dialog.menu2 = Play.Obj(name + " menu2", 0, 0);
-		dialog.menu1.SetActive(false);
-		dialog.menu2.SetActive(false);
+		dialog.menu1 = Hidden(name + " menu1");
+		dialog.menu2 = Hidden(name + " menu2");
+		Play.Frames(0.02f);
 		return dialog;
 	}
 
 	[Fact]
 	public void OpenDialogHidesTheMenuShowsItsDialogAndLocksForASecond() {
 		OpenDialog dialog = Dialog("Settings", 0, false);
-		Play.Frames(0.02f);
-		Play.Click(dialog.gameObject);
+		Click(dialog);
 		Assert.False(dialog.close[0].activeSelf);
 		Assert.True(dialog.dialogOpen.activeSelf);
 		dialog.dialogOpen.SetActive(false);
 		Play.Frames(0.9f);
-		Play.Click(dialog.gameObject);
+		Click(dialog);
 		Assert.False(dialog.dialogOpen.activeSelf);
 		Play.Frames(0.12f);
-		Play.Click(dialog.gameObject);
+		Click(dialog);
 		Assert.True(dialog.dialogOpen.activeSelf);
 	}
 
@@ -106,40 +97,37 @@ public class PanelTests : GameTest {
 		TestConnect connect = Play.Obj("LoadAdsApp", 0, 0).AddComponent<TestConnect>();
 		FullScreen full = UnityEngine.Camera.main.gameObject.AddComponent<FullScreen>();
 		OpenDialog offline = Dialog("Offline", -4, true), online = Dialog("Online", 4, true);
-		Play.Frames(0.02f);
-		Play.Click(offline.gameObject);
+		Click(offline);
 		Assert.False(offline.menu1.activeSelf || offline.menu2.activeSelf);
 		Assert.True(MyAdsManager.bannerShown && full.EnableBanner);
 
 		connect.Connected = true;
 		Play.Frames(1.02f);
-		Play.Click(offline.gameObject);
+		Click(offline);
 		Assert.False(offline.menu1.activeSelf);
-		Play.Click(online.gameObject);
+		Click(online);
 		Assert.True(online.menu1.activeSelf && online.menu2.activeSelf && online.dialogOpen.activeSelf);
 		Assert.False(MyAdsManager.bannerShown || full.EnableBanner);
 		online.menu1.SetActive(false);
 		Play.Frames(1.02f);
-		Play.Click(online.gameObject);
+		Click(online);
 		Assert.False(online.menu1.activeSelf);
 	}
 
 	[Fact]
 	public void PopupShowsItsBackgroundShrinksAndHidesOrGoesHome() {
-		GameObject tip = Play.Obj("Tip", 0, 0), end = Play.Obj("End", 0, 0);
-		PopupController popup = tip.AddComponent<PopupController>(), last = end.AddComponent<PopupController>();
-		popup.source = Play.Sound(tip, 1);
-		popup.nen = Play.Obj("Shade", 0, 0);
-		popup.nen.SetActive(false);
-		last.source = Play.Sound(end, 1.5f);
+		PopupController popup = Add<PopupController>("Tip", 0, 0), last = Add<PopupController>("End", 0, 0);
+		popup.source = Play.Sound(popup.gameObject, 1);
+		popup.nen = Hidden("Shade");
+		last.source = Play.Sound(last.gameObject, 1.5f);
 		last.endgame = true;
 		Play.Frames(1);
 		Assert.False(popup.nen.activeSelf);
 		Play.Frames(0.5f);
 		Assert.True(popup.nen.activeSelf);
-		Assert.InRange(tip.transform.localScale.x, 0.4f, 0.6f);
+		Assert.InRange(popup.transform.localScale.x, 0.4f, 0.6f);
 		Play.Frames(0.56f);
-		Assert.False(tip.activeSelf);
+		Assert.False(popup.gameObject.activeSelf);
 		Assert.Null(Application.loadedLevelName);
 		Play.Frames(0.5f);
 		Assert.Equal("Home", Application.loadedLevelName);
@@ -148,18 +136,16 @@ public class PanelTests : GameTest {
 
 	[Fact]
 	public void EndGameMovesTheCakeThenShowsTheNextButton() {
-		ButtonController end = Button("EndGame", ButtonController.State.EndGame, 0);
+		ButtonController end = Button(ButtonController.State.EndGame, 0);
 		end.obClose = Play.Obj("Gifts", 0, 0);
-		end.obOpen = Play.Obj("Party", 0, 0);
-		end.nextButton = Play.Obj("Next", 5, -4);
-		end.obOpen.SetActive(false);
-		end.nextButton.SetActive(false);
+		end.obOpen = Hidden("Party");
+		end.nextButton = Hidden("Next");
 		GameObject cake = Tagged("Cake", "Banh", 4, 4);
 		Tagged("Camera light", "Cam", 0, 9);
 		Play.Frames(0.02f);
-		Play.Click(end.gameObject);
+		Click(end);
 		Assert.True(end.source.isPlaying && end.obOpen.activeSelf && !end.obClose.activeSelf);
-		Assert.False(end.renderer.enabled || Box(end.gameObject).enabled);
+		Assert.False(end.renderer.enabled || Box(end).enabled);
 		Play.Frames(1.9f);
 		Assert.False(end.nextButton.activeSelf);
 		Play.Frames(0.12f);
@@ -170,24 +156,21 @@ public class PanelTests : GameTest {
 
 	[Fact]
 	public void CameraPansThereAndBackAndEscapeTogglesTheMenu() {
-		Camera cam = UnityEngine.Camera.main;
-		CameraFollow follow = cam.gameObject.AddComponent<CameraFollow>();
+		CameraFollow follow = UnityEngine.Camera.main.gameObject.AddComponent<CameraFollow>();
+		Transform cam = follow.transform;
 		follow.checkcam = true;
 		follow.scalesize = 1.5f;
-		follow.action = Play.Obj("Quit menu", 0, 0);
-		follow.action.SetActive(false);
+		follow.action = Hidden("Quit menu");
 		Play.Frames(1.5f);
-		Assert.Equal(1.5f, cam.aspect);
-		Assert.Equal(12, cam.transform.position.x, 0);
+		Assert.Equal(1.5f, UnityEngine.Camera.main.aspect);
+		Assert.Equal(12, cam.position.x, 0);
 		Play.Frames(1.52f);
-		Assert.Equal(24, cam.transform.position.x, 3);
+		Assert.Equal(24, cam.position.x, 3);
 		Play.Frames(2);
-		Assert.Equal(0, cam.transform.position.x, 3);
-		Assert.Equal(-20, cam.transform.position.z);
+		Assert.Equal(0, cam.position.x, 3);
+		Assert.Equal(-20, cam.position.z);
 		Input.PressKey(KeyCode.Escape);
-		Play.Frames(0.02f);
-		Assert.True(follow.action.activeSelf);
-		Play.Frames(0.02f);
+		Play.Frames(0.04f);
 		Assert.True(follow.action.activeSelf);
 		Input.PressKey(KeyCode.Escape);
 		Play.Frames(0.02f);
@@ -196,28 +179,27 @@ public class PanelTests : GameTest {
 
 	[Fact]
 	public void EffectBeginMirrorsOrNudgesAndPlaysAgainWhenShownAgain() {
-		GameObject panel = Play.Obj("Panel", 3, 3), title = Play.Obj("Title", 3, 5), door = Play.Obj("Door", 1, 0), dialog = Play.Obj("Dialog", 5, 3);
-		title.transform.parent = dialog.transform.parent = panel.transform;
-		EffectBegin drop = title.AddComponent<EffectBegin>();
-		drop.delayTime = 0.5f;
-		door.AddComponent<EffectBegin>().kinematic = 3;
-		EffectBegin swing = dialog.AddComponent<EffectBegin>();
+		GameObject panel = Play.Obj("Panel", 3, 3);
+		EffectBegin drop = Play.Obj("Title", 3, 5).AddComponent<EffectBegin>(), swing = Play.Obj("Dialog", 5, 3).AddComponent<EffectBegin>();
+		drop.transform.parent = swing.transform.parent = panel.transform;
+		drop.delayTime = swing.delayTime = 0.5f;
 		swing.dialog = true;
-		swing.delayTime = 0.5f;
+		EffectBegin door = Play.Obj("Door", 1, 0).AddComponent<EffectBegin>();
+		door.kinematic = 3;
 		Play.Frames(0.64f);
 		Assert.Equal(4, door.transform.position.x, 3);
 		Play.Frames(0.9f);
-		Assert.Equal(-2, title.transform.localPosition.y, 1);
-		Assert.Equal(-2, dialog.transform.localPosition.x, 1);
+		Assert.Equal(-2, drop.transform.localPosition.y, 1);
+		Assert.Equal(-2, swing.transform.localPosition.x, 1);
 		Play.Frames(1);
-		Assert.Equal(2, title.transform.localPosition.y, 3);
+		Assert.Equal(2, drop.transform.localPosition.y, 3);
 
-		title.transform.localPosition = new Vector3(0, 1, 0);
-		title.SetActive(false);
-		Assert.Equal(2, title.transform.localPosition.y, 3);
-		title.SetActive(true);
+		drop.transform.localPosition = new Vector3(0, 1, 0);
+		drop.gameObject.SetActive(false);
+		Assert.Equal(2, drop.transform.localPosition.y, 3);
+		drop.gameObject.SetActive(true);
 		Play.Frames(1.52f);
-		Assert.Equal(-2, title.transform.localPosition.y, 1);
+		Assert.Equal(-2, drop.transform.localPosition.y, 1);
 	}
 
 	[Fact]
@@ -240,23 +222,22 @@ public class PanelTests : GameTest {
 
 	[Fact]
 	public void SavedObjectFollowsItsTargetAndSortsItsLayers() {
-		GameObject head = Tagged("Head", "Head", 2, 3), crown = Play.Obj("Crown", 0, 0), jewel = Play.Obj("Jewel", 0, 0);
+		GameObject head = Tagged("Head", "Head", 2, 3);
+		ObjectSave crown = Add<ObjectSave>("Crown", 0, 0);
+		Renderer jewel = Play.Obj("Jewel", 0, 0).AddComponent<SpriteRenderer>();
 		head.transform.localScale = new Vector3(2, 2, 1);
-		crown.AddComponent<SpriteRenderer>();
-		jewel.AddComponent<SpriteRenderer>();
 		jewel.transform.parent = crown.transform;
-		ObjectSave save = crown.AddComponent<ObjectSave>();
-		save.checkTag = "Head";
-		save.layer = 3;
-		save.order = 5;
+		crown.checkTag = "Head";
+		crown.layer = 3;
+		crown.order = 5;
 		Play.Frames(0.02f);
 		Assert.Equal(2, crown.transform.position.x);
 		Assert.Equal(2, crown.transform.localScale.x);
 		Assert.Equal(5, crown.renderer.sortingOrder);
-		Assert.Equal(6, jewel.renderer.sortingOrder);
-		Assert.Equal(3, jewel.renderer.sortingLayerID);
+		Assert.Equal(6, jewel.sortingOrder);
+		Assert.Equal(3, jewel.sortingLayerID);
 
-		save.setParent = true;
+		crown.setParent = true;
 		head.transform.position = new Vector3(-1, 0, 0);
 		Play.Frames(0.02f);
 		Assert.Equal(head.transform, crown.transform.parent);
