@@ -49,8 +49,9 @@ public static class Play {
 	}
 
 	public static void Click(GameObject g) {
-		Input.Press(Screen(g));
-		Input.Release(Screen(g));
+		Vector3 at = Screen(g);
+		Input.Press(at);
+		Input.Release(at);
 	}
 
 	public static void Frames(float seconds) {

@@ -111,10 +111,9 @@ namespace UnityEngine {
 		// Wakes the behaviours of a subtree that became active, or tells them they stopped being active.
 		internal static void Switch(GameObject g, bool on) {
 			foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().ToList()) {
-				if (on && !b.awake) {
-					b.awake = true;
-					b.Call("Awake");
-				} else if (!on && b.awake && b.enabled) {
+				if (on) {
+					b.Wake();
+				} else if (b.awake && b.enabled) {
 					b.Call("OnDisable");
 				}
 			}
@@ -129,10 +128,7 @@ namespace UnityEngine {
 			c.gameObject = this;
 			components.Add(c);
 			MonoBehaviour b = c as MonoBehaviour;
-			if (b != null && activeInHierarchy) {
-				b.awake = true;
-				b.Call("Awake");
-			}
+			if (b != null && activeInHierarchy) b.Wake();
 			return c;
 		}
 
@@ -175,6 +171,12 @@ namespace UnityEngine {
 
 	public class MonoBehaviour : Behaviour {
 		internal bool awake, started;
+
+		internal void Wake() {
+			if (awake) return;
+			awake = true;
+			Call("Awake");
+		}
 
 		public void Invoke(string methodName, float time) {
 			Time.After(this, time, () => Call(methodName));
