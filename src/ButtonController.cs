@@ -30,6 +30,7 @@ public class ButtonController : MonoBehaviour {
 	public GameObject obOpen;
 	private int checkTurn = 0;
 	public GameObject nextButton;
+	public GameObject obCam;
 	public AudioSource source;
 	public bool help = false;
 	public GameObject effect;
@@ -154,7 +155,7 @@ public class ButtonController : MonoBehaviour {
 	}
 	void PlayEffect(){
 		nextButton.SetActive(true);
-		GameObject.FindGameObjectWithTag("Cam").SetActive(true);
+		obCam.SetActive(true);
 	}
 	void ShowEffect(){
 		if(effect!=null){
@@ -189,7 +190,7 @@ public class ButtonController : MonoBehaviour {
 		Sprite s = Sprite.Create(screenShot,new Rect(0,0,screenShot.width,screenShot.height),new Vector2(0.5f,0.5f));
 		obOpen.SetActive(true);
 		obOpen.GetComponent<ImageControl>().Show(s);
-		// The PNG is kept statically for Save; saving before any capture writes null bytes.
+		// The PNG is kept statically for Save; saving before any capture writes no file.
 		bytes = screenShot.EncodeToPNG();
 		cam.targetTexture = null;
 		RenderTexture.active = null;
@@ -205,8 +206,10 @@ public class ButtonController : MonoBehaviour {
 			obOpen.SetActive(true);
 		}
 		// The time stamp in the name keeps each saved picture distinct.
-		string filename = "/mnt/sdcard/Princess Jewelry Treasure_"+DateTime.Now.ToString("hhmmssMMddyyyy")+".png";
-		File.WriteAllBytes(filename,bytes);
+		string filename = "/mnt/sdcard/Princess Jewelry Treasure_"+DateTime.Now.ToString("HHmmssMMddyyyy")+".png";
+		if(bytes!=null){
+			File.WriteAllBytes(filename,bytes);
+		}
 	}
 	void Close(){
 		obClose.SetActive(false);

@@ -59,8 +59,11 @@ public class DrapController : MonoBehaviour {
 		// Releasing always snaps back to savePos; a hit target only records the match.
 		transform.position= savePos;
 		obHelpTarget.SetActive(false);
-		box1.enabled = true;
-		box2.enabled = false;
+		// A step that FadeTrigger finished during the drag keeps both colliders off.
+		if(box2.enabled){
+			box1.enabled = true;
+			box2.enabled = false;
+		}
 	}
 
 	void OnTriggerEnter2D(Collider2D other){

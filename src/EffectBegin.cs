@@ -41,12 +41,12 @@ public class EffectBegin : UnityEngine.MonoBehaviour
 	private void Move()
 	{
 		UnityEngine.Vector3 localPosition = this.transform.localPosition;
-		// A nonzero kinematic wins over dialog: a quick 0.1s world-space nudge by that many units
-		// on x, with no return.
+		// A nonzero kinematic wins over dialog: a quick 0.1s nudge by that many units on x, with
+		// no return.
 		if (this.kinematic != 0f)
 		{
 			localPosition.x += this.kinematic;
-			TweenParms tweenParms = new TweenParms().Prop("position", localPosition).Ease(EaseType.EaseOutSine);
+			TweenParms tweenParms = new TweenParms().Prop("localPosition", localPosition).Ease(EaseType.EaseOutSine);
 			HOTween.To(this.transform, 0.1f, tweenParms);
 		}
 		else if (this.dialog)

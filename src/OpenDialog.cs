@@ -34,8 +34,9 @@ public class OpenDialog : UnityEngine.MonoBehaviour
 				{
 					this.showEndOnce = false;
 				
-			this.Connect = GameObject.Find("LoadAdsApp").GetComponent<TestConnect>();
-			if (this.Connect.Connected) {
+			GameObject loadAds = GameObject.Find("LoadAdsApp");
+			this.Connect = loadAds != null ? loadAds.GetComponent<TestConnect>() : null;
+			if (this.Connect != null && this.Connect.Connected) {
 				MyAdsManager.HideBanner();
 				GameObject.Find("Main Camera").GetComponent<FullScreen>().EnableBanner = false;
 				this.menu1.SetActive(true);

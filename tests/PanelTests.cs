@@ -94,6 +94,10 @@ public class PanelTests : GameTest {
 
 	[Fact]
 	public void EndDialogMenusShowOnlyWhenConnectedAndOnlyOnce() {
+		OpenDialog alone = Dialog("Alone", 0, true);
+		Click(alone);
+		Assert.True(alone.dialogOpen.activeSelf && !Box(alone).enabled);
+
 		TestConnect connect = Play.Obj("LoadAdsApp", 0, 0).AddComponent<TestConnect>();
 		FullScreen full = UnityEngine.Camera.main.gameObject.AddComponent<FullScreen>();
 		OpenDialog offline = Dialog("Offline", -4, true), online = Dialog("Online", 4, true);
@@ -141,7 +145,7 @@ public class PanelTests : GameTest {
 		end.obOpen = Hidden("Party");
 		end.nextButton = Hidden("Next");
 		GameObject cake = Tagged("Cake", "Banh", 4, 4);
-		Tagged("Camera light", "Cam", 0, 9);
+		end.obCam = Hidden("Camera light");
 		Play.Frames(0.02f);
 		Click(end);
 		Assert.True(end.source.isPlaying && end.obOpen.activeSelf && !end.obClose.activeSelf);
@@ -151,7 +155,7 @@ public class PanelTests : GameTest {
 		Play.Frames(0.12f);
 		Assert.Equal(-0.11f, cake.transform.position.x, 3);
 		Assert.Equal(-0.94f, cake.transform.position.y, 3);
-		Assert.True(end.nextButton.activeSelf);
+		Assert.True(end.nextButton.activeSelf && end.obCam.activeSelf);
 	}
 
 	[Fact]
@@ -185,6 +189,7 @@ public class PanelTests : GameTest {
 		drop.delayTime = swing.delayTime = 0.5f;
 		swing.dialog = true;
 		EffectBegin door = Play.Obj("Door", 1, 0).AddComponent<EffectBegin>();
+		door.transform.parent = panel.transform;
 		door.kinematic = 3;
 		Play.Frames(0.64f);
 		Assert.Equal(4, door.transform.position.x, 3);
