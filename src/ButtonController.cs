@@ -151,7 +151,7 @@ public class ButtonController : MonoBehaviour {
 		pos.x = -0.11f;
 		pos.y = -0.94f;
 		TweenParms tp = new TweenParms().Prop("position",pos).Ease(EaseType.EaseInQuint);
-		HOTween.To((Component)b.transform,2f,tp).ApplyCallback(CallbackType.OnComplete,new TweenDelegate.TweenCallback(PlayEffect));
+		HOTween.To(b.transform,2f,tp).ApplyCallback(CallbackType.OnComplete,new TweenDelegate.TweenCallback(PlayEffect));
 	}
 	void PlayEffect(){
 		nextButton.SetActive(true);
@@ -254,7 +254,7 @@ public class ButtonController : MonoBehaviour {
 			pos.x = -12;
 		}
 		TweenParms tp = new TweenParms().Prop("position",pos).Ease(EaseType.Linear);
-		HOTween.To((Component)obOpen.transform,0.8f,tp).ApplyCallback(CallbackType.OnComplete,new TweenDelegate.TweenCallback(EndMove));
+		HOTween.To(obOpen.transform,0.8f,tp).ApplyCallback(CallbackType.OnComplete,new TweenDelegate.TweenCallback(EndMove));
 	}
 	void Continue(){
 		collider2D.enabled = false;
@@ -267,7 +267,7 @@ public class ButtonController : MonoBehaviour {
 			pos.x = -12;
 		}
 		TweenParms tp = new TweenParms().Prop("position",pos).Ease(EaseType.Linear);
-		HOTween.To((Component)obOpen.transform,0.8f,tp).ApplyCallback(CallbackType.OnComplete,new TweenDelegate.TweenCallback(EndMove));
+		HOTween.To(obOpen.transform,0.8f,tp).ApplyCallback(CallbackType.OnComplete,new TweenDelegate.TweenCallback(EndMove));
 	}
 	void EndMove(){
 		// A panel nearer than 10 to the edge hides the button that moved it there; one inside 11

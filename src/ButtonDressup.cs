@@ -45,7 +45,7 @@ public class ButtonDressup : MonoBehaviour {
 		if(obHelp!=null){
 			obHelp.SetActive(false);
 		}
-		GameObject pre = Instantiate(preItem) as GameObject;
+		Instantiate(preItem);
 		// level is reused as the delay in seconds before the next hint fires.
 		Invoke("NextHelp",level);
 	}

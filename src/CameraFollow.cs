@@ -15,14 +15,14 @@ public class CameraFollow : MonoBehaviour {
 		if(checkcam){
 			// The camera pans right over 3 s, then MoveDown brings it back to the origin over 2 s.
 			TweenParms tp = new TweenParms().Prop("position",new Vector3(24,0,-20)).Ease(EaseType.Linear);
-			HOTween.To((Component)transform,3f,tp).ApplyCallback(CallbackType.OnComplete,new TweenDelegate.TweenCallback(MoveDown));
+			HOTween.To(transform,3f,tp).ApplyCallback(CallbackType.OnComplete,new TweenDelegate.TweenCallback(MoveDown));
 		}
 
 	}
 
 	void MoveDown(){
 		TweenParms tp = new TweenParms().Prop("position",new Vector3(0,0,-20)).Ease(EaseType.Linear);
-		HOTween.To((Component)transform,2f,tp);
+		HOTween.To(transform,2f,tp);
 	}
 
 	// Update is called once per frame

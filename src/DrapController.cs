@@ -132,13 +132,13 @@ public class DrapController : MonoBehaviour {
 		GetComponent<Animator>().SetInteger("state",0);
 		TweenParms pa = new TweenParms().Prop("position",savePos).Ease(EaseType.Linear);
 		// The next hint shows only after the object has returned home.
-		HOTween.To((Component)transform,1f,pa)
+		HOTween.To(transform,1f,pa)
 			.ApplyCallback(CallbackType.OnComplete,new TweenDelegate.TweenCallback(NextHelp));
 	}
 	void MoveToSave2(){
 		GetComponent<Animator>().SetInteger("state",0);
 		TweenParms pa = new TweenParms().Prop("position",savePos).Ease(EaseType.Linear);
-		HOTween.To((Component)transform,1f,pa);
+		HOTween.To(transform,1f,pa);
 	}
 	
 	void MoveToSaveTT(){

@@ -51,8 +51,8 @@ public class HelpControl : UnityEngine.MonoBehaviour
 			{
 				this.direction = 1;
 			}
-			localScale.y += (float)this.direction * UnityEngine.Time.deltaTime / 3f;
-			localScale.x += (float)this.direction * UnityEngine.Time.deltaTime / 3f;
+			localScale.y += this.direction * UnityEngine.Time.deltaTime / 3f;
+			localScale.x += this.direction * UnityEngine.Time.deltaTime / 3f;
 			this.transform.localScale = localScale;
 		}
 	}
