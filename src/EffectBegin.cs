@@ -54,14 +54,14 @@ public class EffectBegin : UnityEngine.MonoBehaviour
 			// Mirrors x around the parent origin and yoyos back, so two loops end where it
 			// started; x at 0 gives no motion.
 			localPosition.x *= -1f;
-			TweenParms tweenParms2 = new TweenParms().Prop("localPosition", localPosition).Ease(EaseType.EaseInOutQuint).Loops(2, LoopType.Yoyo);
-			HOTween.To(this.transform, 1f, tweenParms2);
+			TweenParms tweenParms = new TweenParms().Prop("localPosition", localPosition).Ease(EaseType.EaseInOutQuint).Loops(2, LoopType.Yoyo);
+			HOTween.To(this.transform, 1f, tweenParms);
 		}
 		else
 		{
 			localPosition.y *= -1f;
-			TweenParms tweenParms3 = new TweenParms().Prop("localPosition", localPosition).Ease(EaseType.EaseInOutQuint).Loops(2, LoopType.Yoyo);
-			HOTween.To(this.transform, 1f, tweenParms3);
+			TweenParms tweenParms = new TweenParms().Prop("localPosition", localPosition).Ease(EaseType.EaseInOutQuint).Loops(2, LoopType.Yoyo);
+			HOTween.To(this.transform, 1f, tweenParms);
 		}
 	}
 

@@ -24,7 +24,6 @@ public class EffectSparke : UnityEngine.MonoBehaviour
 	private void Move()
 	{
 		TweenParms tweenParms = new TweenParms().Prop("localPosition", this.pos).Ease(EaseType.Linear).Loops(2, LoopType.Yoyo);
-		ABSTweenComponent aBSTweenComponent = HOTween.To(this.transform, this.time, tweenParms);
-		aBSTweenComponent.ApplyCallback(CallbackType.OnComplete, new TweenDelegate.TweenCallback(this.Move));
+		HOTween.To(this.transform, this.time, tweenParms).ApplyCallback(CallbackType.OnComplete, new TweenDelegate.TweenCallback(this.Move));
 	}
 }

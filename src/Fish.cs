@@ -31,8 +31,7 @@ public class Fish : UnityEngine.MonoBehaviour
 		// Random height in [-y, y]; each leg takes 3 to 8 seconds.
 		position.y = UnityEngine.Random.Range(-1f * this.y, this.y);
 		TweenParms tweenParms = new TweenParms().Prop("localPosition", position).Ease(EaseType.Linear);
-		ABSTweenComponent aBSTweenComponent = HOTween.To(this.transform, UnityEngine.Random.Range(3f, 8f), tweenParms);
-		aBSTweenComponent.ApplyCallback(CallbackType.OnComplete, new TweenDelegate.TweenCallback(this.Quay));
+		HOTween.To(this.transform, UnityEngine.Random.Range(3f, 8f), tweenParms).ApplyCallback(CallbackType.OnComplete, new TweenDelegate.TweenCallback(this.Quay));
 	}
 
 	private void Quay()

@@ -62,7 +62,6 @@ public class HelpControl : UnityEngine.MonoBehaviour
 		// Yoyo over two loops lands back at the start, and OnComplete restarts it, so the hint
 		// swings without end.
 		TweenParms tweenParms = new TweenParms().Prop("position", this.end).Ease(EaseType.Linear).Loops(2, LoopType.Yoyo);
-		ABSTweenComponent aBSTweenComponent = HOTween.To(this.transform, 0.75f, tweenParms);
-		aBSTweenComponent.ApplyCallback(CallbackType.OnComplete, new TweenDelegate.TweenCallback(this.HelpDrap));
+		HOTween.To(this.transform, 0.75f, tweenParms).ApplyCallback(CallbackType.OnComplete, new TweenDelegate.TweenCallback(this.HelpDrap));
 	}
 }

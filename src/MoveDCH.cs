@@ -38,13 +38,12 @@ public class MoveDCH : UnityEngine.MonoBehaviour
 		}
 		else
 		{
-			TweenParms tweenParms = new TweenParms().Prop("position", this.static2.position).Ease(EaseType.Linear);
-			ABSTweenComponent aBSTweenComponent = HOTween.To(this.transform, 1f, tweenParms);
-			aBSTweenComponent.ApplyCallback(CallbackType.OnComplete, new TweenDelegate.TweenCallback(this.CallPick));
-			TweenParms tweenParms2 = new TweenParms().Prop("position", this.static1.position).Ease(EaseType.Linear);
-			HOTween.To(this.two, 1f, tweenParms2);
-			TweenParms tweenParms3 = new TweenParms().Prop("position", this.static3.position).Ease(EaseType.Linear);
-			HOTween.To(this.one, 1f, tweenParms3);
+			TweenParms toOne = new TweenParms().Prop("position", this.static2.position).Ease(EaseType.Linear);
+			HOTween.To(this.transform, 1f, toOne).ApplyCallback(CallbackType.OnComplete, new TweenDelegate.TweenCallback(this.CallPick));
+			TweenParms toThis = new TweenParms().Prop("position", this.static1.position).Ease(EaseType.Linear);
+			HOTween.To(this.two, 1f, toThis);
+			TweenParms toTwo = new TweenParms().Prop("position", this.static3.position).Ease(EaseType.Linear);
+			HOTween.To(this.one, 1f, toTwo);
 		}
 	}
 

@@ -27,8 +27,7 @@ public class PopupController : UnityEngine.MonoBehaviour
 			this.nen.SetActive(true);
 		}
 		TweenParms tweenParms = new TweenParms().Prop("localScale", UnityEngine.Vector3.zero).Ease(EaseType.Linear);
-		ABSTweenComponent aBSTweenComponent = HOTween.To(this.transform, 1f, tweenParms);
-		aBSTweenComponent.ApplyCallback(CallbackType.OnComplete, new TweenDelegate.TweenCallback(this.Des));
+		HOTween.To(this.transform, 1f, tweenParms).ApplyCallback(CallbackType.OnComplete, new TweenDelegate.TweenCallback(this.Des));
 	}
 
 	private void Des()
