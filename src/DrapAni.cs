@@ -20,9 +20,9 @@ public class DrapAni : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(checkDrap){
-			Vector3 ou = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-			ou.z = transform.position.z;
-			transform.position = ou;
+			Vector3 mouse = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			mouse.z = transform.position.z;
+			transform.position = mouse;
 		}
 	}
 

@@ -28,17 +28,17 @@ public class ObjectSave : UnityEngine.MonoBehaviour
 		{
 			return;
 		}
-		UnityEngine.GameObject gameObject = UnityEngine.GameObject.FindGameObjectWithTag(this.checkTag);
+		UnityEngine.GameObject target = UnityEngine.GameObject.FindGameObjectWithTag(this.checkTag);
 		if (this.setParent)
 		{
-			this.transform.parent = gameObject.transform;
+			this.transform.parent = target.transform;
 			this.transform.localPosition = UnityEngine.Vector3.zero;
 			this.transform.localScale = new UnityEngine.Vector3(1f, 1f, 1f);
 		}
 		else
 		{
-			this.transform.position = gameObject.transform.position;
-			this.transform.localScale = gameObject.transform.localScale;
+			this.transform.position = target.transform.position;
+			this.transform.localScale = target.transform.localScale;
 		}
 		// Sorting is applied only when order is nonzero; children draw one above the parent.
 		if (this.order == 0)
